@@ -661,7 +661,7 @@ public partial class Form1 : Form
             _isBusy = true;
             RunOnUi(() => SetStatus("Conectando...", Color.Orange));
 
-            _client.SetServerUrl("https://remote-support.example");
+            _client.SetServerUrl(TechnicianSessionStorage.LoadServerUrl() ?? "https://remote-support.example");
             await _client.ConnectAsync().ConfigureAwait(false);
         }
         catch (Exception ex)

@@ -208,10 +208,10 @@ public class SignalingClient : IAsyncDisposable
         await _connection!.InvokeAsync("RequestConnection", target);
     }
 
-    public async Task AcceptConnectionAsync(string requestId, bool trustForFuture = false)
+    public async Task AcceptConnectionAsync(string requestId, bool rememberDevice = false)
     {
         EnsureConnected();
-        await _connection!.InvokeAsync("AcceptConnection", requestId, trustForFuture);
+        await _connection!.InvokeAsync("AcceptConnection", requestId, rememberDevice);
     }
 
     public async Task RejectConnectionAsync(string requestId)

@@ -309,7 +309,7 @@ public class RemoteViewForm : Form
 
     private void picScreen_MouseMove(object? sender, MouseEventArgs e)
     {
-        var now = Environment.TickCount64;
+        var now = Environment.TickCount;
         if (now - Interlocked.Read(ref _lastMouseMoveTick) < 25)
             return;
 

@@ -1,0 +1,8 @@
+namespace JalveNor.Models;
+
+public class AuthResult
+{
+    public bool   Success     { get; set; }
+    public string Token       { get; set; } = string.Empty;
+    public string DisplayName { get; set; } = string.Empty;
+}

@@ -1,0 +1,6 @@
+namespace JalveNor.Models;
+
+public class ClientInfo
+{
+    public string ClientId { get; set; } = string.Empty;
+}
