@@ -322,7 +322,7 @@ public class RemoteViewForm : Form
 
     private void picScreen_MouseDown(object? sender, MouseEventArgs e)
     {
-        Focus();
+        picScreen.Focus();
         var point = GetNormalizedPoint(e.Location);
         if (point is null) return;
 
