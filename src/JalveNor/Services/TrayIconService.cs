@@ -51,8 +51,9 @@ public class TrayIconService : IDisposable
 
     public void MinimizeToTray()
     {
-        _mainForm.Hide();
+        // ShowInTaskbar recria a janela; sob o Mono ela voltaria a aparecer se fosse trocado depois do Hide.
         _mainForm.ShowInTaskbar = false;
+        _mainForm.Hide();
         _notifyIcon.ShowBalloonTip(2000, "QuadeRio", "Rodando na bandeja. Clique duplo para abrir.", ToolTipIcon.Info);
     }
 
