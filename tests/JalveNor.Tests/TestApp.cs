@@ -143,6 +143,15 @@ public sealed class App : IDisposable
 
     public string Text(string control) => Ui(() => Field<Control>(control).Text);
 
+    public void ConnectById(string id)
+    {
+        Ui(() => Field<MaskedTextBox>("txtRemoteId").Text = id);
+        Click("btnConnect_Click");
+    }
+
+    public bool Idle => Ui(() => !Field<Panel>("pnlSession").Visible && Field<Button>("btnConnect").Enabled &&
+        !Application.OpenForms.Cast<Form>().Any(f => f is UI.RemoteViewForm or UI.SharingOverlayForm));
+
     public void ShowTab(string tab) => Ui(() => Field<TabControl>("tabs").SelectedTab = Field<TabPage>(tab));
 
     /// <summary>Runs a handler as its button does, without waiting for the dialogs that it opens.</summary>
