@@ -67,7 +67,7 @@ public class TrayIconService : IDisposable
 
     private void MainForm_FormClosing(object? sender, FormClosingEventArgs e)
     {
-        if (_forceExit)
+        if (_forceExit || e.CloseReason != CloseReason.UserClosing)
         {
             return;
         }
