@@ -309,7 +309,7 @@ public class RemoteViewForm : Form
 
     private void picScreen_MouseMove(object? sender, MouseEventArgs e)
     {
-        var now = Environment.TickCount;
+        var now = Stopwatch.GetTimestamp() / (Stopwatch.Frequency / 1000);
         if (now - Interlocked.Read(ref _lastMouseMoveTick) < 25)
             return;
 
