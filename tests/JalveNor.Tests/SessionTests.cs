@@ -90,6 +90,19 @@ public class SessionTests(SignalingServer server)
         Assert.Equal("get", Peer.Get(asked, "copiar não pediu").Action);
         host.Client.SendClipboardAsync(session.SessionId, new ClipboardMessage { Action = "set", Text = "do host" }).Wait();
         Wait.Until(() => app.Ui(Clipboard.GetText) == "do host", 10, "texto do host não chegou");
+
+        // A key sent while the server is away fails; control comes back once both sides are connected again.
+        server.Stop();
+        Wait.Until(() => !app.Client.IsConnected, 20, "não caiu");
+        app.Call(viewer, "RemoteViewForm_KeyDown", viewer, new KeyEventArgs(Keys.A));
+        Wait.Until(() => Data.Log.Contains("Falha no controle"), 10, "a falha não apareceu");
+        server.Start();
+        app.WaitOnline();
+        Wait.Until(() =>
+        {
+            app.Call(viewer, "RemoteViewForm_KeyDown", viewer, new KeyEventArgs(Keys.B));
+            return inputs.TryTake(out var input, TimeSpan.FromSeconds(1)) && input.Code == 66;
+        }, 60, "o controle não voltou");
     }
 
     [Fact]

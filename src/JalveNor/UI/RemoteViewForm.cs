@@ -242,17 +242,20 @@ public class RemoteViewForm : Form
         {
             await foreach (var input in _inputQueue.Reader.ReadAllAsync(_inputCts.Token))
             {
-                await _signaling.SendInputAsync(_sessionId, input, _inputCts.Token);
-                if (Interlocked.Increment(ref _sentInputCount) == 1)
-                    _log?.Invoke("Controle remoto: primeiro comando enviado.");
+                try
+                {
+                    await _signaling.SendInputAsync(_sessionId, input, _inputCts.Token);
+                    if (Interlocked.Increment(ref _sentInputCount) == 1)
+                        _log?.Invoke("Controle remoto: primeiro comando enviado.");
+                }
+                catch (Exception ex) when (ex is not OperationCanceledException)
+                {
+                    ShowStatus($"Falha no controle: {ex.Message}");
+                }
             }
         }
         catch (OperationCanceledException)
         {
-        }
-        catch (Exception ex)
-        {
-            ShowStatus($"Falha no controle: {ex.Message}");
         }
     }
 
