@@ -419,7 +419,7 @@ public class RemoteViewForm : Form
         panelBottom.SuspendLayout();
         SuspendLayout();
 
-        panelTop.BackColor = Color.FromArgb(15, 23, 42);
+        panelTop.BackColor = UiStyles.HeaderBackground;
         panelTop.Dock = DockStyle.Top;
         panelTop.Size = new Size(960, 54);
         panelTop.Controls.Add(headerAccent);
@@ -429,7 +429,7 @@ public class RemoteViewForm : Form
         panelTop.Controls.Add(lblRemoteHost);
         panelTop.Controls.Add(lblTitle);
 
-        headerAccent.BackColor = Color.FromArgb(14, 165, 233);
+        headerAccent.BackColor = UiStyles.Accent;
         headerAccent.Dock = DockStyle.Bottom;
         headerAccent.Size = new Size(960, 2);
 
