@@ -173,7 +173,7 @@ public sealed class App : IDisposable
     /// <summary>Acts on a dialog on the UI thread and waits until it has closed.</summary>
     public void Respond(Form dialog, Action action)
     {
-        Ui(action);
+        Form.BeginInvoke(action);
         Wait.Until(() => Ui(() => !dialog.Visible), 20, $"{dialog.GetType().Name} não fechou");
     }
 
