@@ -200,6 +200,8 @@ public sealed class App : IDisposable
     /// <summary>Answers the open Save or Open file dialog with that path.</summary>
     public void AnswerFileDialog(string path)
     {
+        // Mono's dialog falls back to the desktop folder and will not save or open while that folder is missing.
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
         var form = WaitForm<Form>("DialogForm");
         var dialog = Get(form, "owner");
         Respond(form, () =>
