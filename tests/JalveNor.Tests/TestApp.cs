@@ -85,13 +85,26 @@ public static class Data
     public static void Reset(SignalingServer server)
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("XDG_DATA_HOME")), "XDG_DATA_HOME must point at a temporary folder");
+        _log?.Dispose();
         if (Directory.Exists(Folder))
             Directory.Delete(Folder, true);
         Directory.CreateDirectory(Folder);
         File.WriteAllText(Path.Combine(Folder, "server-url.txt"), server.Url);
+        _log = new FileStream(Path.Combine(Folder, "quaderio.log"), FileMode.OpenOrCreate, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete, 1);
     }
 
-    public static string Log => File.Exists(Path.Combine(Folder, "quaderio.log")) ? File.ReadAllText(Path.Combine(Folder, "quaderio.log")) : "";
+    /// <summary>Mono keeps the share mode of a file's first open handle while any is open, so a reader opened
+    /// between two appends would make FileLogger drop the second line. The log is opened first, sharing all, and kept.</summary>
+    private static FileStream? _log;
+
+    public static string Log
+    {
+        get
+        {
+            _log!.Position = 0;
+            return new StreamReader(_log, System.Text.Encoding.UTF8, false, 1024, leaveOpen: true).ReadToEnd();
+        }
+    }
 }
 
 /// <summary>Form1 run as Program.Main runs it, one after another on a single UI thread (Mono's
